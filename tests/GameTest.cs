@@ -25,6 +25,7 @@ public abstract class GameTest : IDisposable
         for (int i = 0; i < statics.Length; i++) statics[i].SetValue(null, initial[i]);
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Directory.CreateTempSubdirectory().FullName);
         Environment.SetEnvironmentVariable("INSTALLED_PACKAGES", null);
+        Environment.SetEnvironmentVariable("BUNDLE_IDENTIFIER", null);
         Console.SetOut(output);
         Commands.Start();
     }
