@@ -19,18 +19,23 @@ public abstract class GameTest : IDisposable
     static readonly object[] initial = statics.Select(f => f.GetValue(null)).ToArray();
     readonly StringWriter output = new StringWriter();
     readonly TextWriter console = Console.Out;
+    readonly string data = Directory.CreateTempSubdirectory().FullName;
 
     protected GameTest()
     {
         for (int i = 0; i < statics.Length; i++) statics[i].SetValue(null, initial[i]);
-        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Directory.CreateTempSubdirectory().FullName);
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", data);
         Environment.SetEnvironmentVariable("INSTALLED_PACKAGES", null);
         Environment.SetEnvironmentVariable("BUNDLE_IDENTIFIER", null);
         Console.SetOut(output);
         Commands.Start();
     }
 
-    public void Dispose() { Console.SetOut(console); }
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        Directory.Delete(data, true);
+    }
 
     protected static void Run(params string[] lines) { foreach (var line in lines) Commands.Run(line); }
     protected string Out { get { return output.ToString(); } }

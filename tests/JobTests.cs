@@ -361,7 +361,9 @@ public class JobTests : GameTest
         Assert.Equal(31, Camera.main.fieldOfView);
         Run("send ScriptManager ZoomOutDown", "wait 1", "send ScriptManager ZoomOutUp");
         Assert.Equal(46, Camera.main.fieldOfView, 0);
-        Assert.True(Get<Lookat>("Player1/Body/Head").transform.forward.x > 0.9f);
+        GameObject.Find("Player2").transform.position += new Vector3(0, 0, 3);
+        Run("wait 0.02");
+        Assert.True(Get<Lookat>("Player1/Body/Head").transform.forward.z > 0.5f);
         var at = Camera.main.transform.position;
         Run("wait 1");
         Assert.NotEqual(at, Camera.main.transform.position);

@@ -62,11 +62,12 @@ public class RuleTests : GameTest
         Assert.False(balance.IsFlying);
         Run("untouch Player1/Body/RightFoot Ground");
         Assert.True(balance.IsFlying);
-        Run("send Player1 Forwards", "send Player1 Backwards", "wait 0.2");
-        Assert.Equal(Vector3.zero, left.velocity + right.velocity);
-        Run("touch Player1/Body/LeftFoot Ground");
+        Run("send Player1 Forwards", "touch Player1/Body/LeftFoot Ground", "wait 0.2");
         Assert.False(balance.IsFlying);
-        Run("wait 0.2");
+        Assert.Equal(Vector3.zero, left.velocity + right.velocity);
+        Run("untouch Player1/Body/LeftFoot Ground", "send Player1 Backwards", "wait 0.2");
+        Assert.Equal(Vector3.zero, left.velocity + right.velocity);
+        Run("touch Player1/Body/LeftFoot Ground", "wait 0.2");
         Assert.True((left.velocity + right.velocity).x < 0);
 
         var p2 = Get<Balance>("Player2");
@@ -216,9 +217,8 @@ public class RuleTests : GameTest
         Match(false);
         Run("touch Player2/Body/LeftFoot Ground", "touch Player1/Body/LeftFoot Ground");
         Assert.False(Get<Balance>("Player2").isDead || Get<Balance>("Player1").isDead);
-        var ball = new GameObject("Ball");
-        ball.AddComponent<Collider>();
-        Run("enter RingOut Ball", "wait 0.1");
+        GameObject.Find("Player1").AddComponent<Collider>();
+        Run("enter RingOut Player1", "wait 0.1");
         Assert.Equal(string.Empty, GlobalValues.PlayerDownName);
         Run("touch Player1/Body/LeftFoot RingOut");
         Assert.Equal("p1", GlobalValues.PlayerDownName);
