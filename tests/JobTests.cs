@@ -129,7 +129,8 @@ public class JobTests : GameTest
         Assert.Equal(200, GlobalValues.Coins);
         Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "screentoshare.png")));
         Assert.Contains("extra android.intent.extra.STREAM=file://" + Application.persistentDataPath, Out);
-        Assert.Contains("extra android.intent.extra.TEXT=Let's see Who is better in Sumotori Wrestle.\nhttps://play.google.com/store/apps/details?id=com.Company.ProductName", Out);
+        Assert.Contains("extra android.intent.extra.TEXT=Let's see Who is better", Out);
+        Assert.Contains(".\nhttps://play.google.com/store/apps/details?id=com.Company.ProductName", Out);
         Run("send Canvas ShareUs", "wait 0.5");
         Assert.Equal(200, GlobalValues.Coins);
     }

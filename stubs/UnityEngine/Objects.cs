@@ -115,7 +115,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
-        public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -129,7 +128,6 @@ namespace UnityEngine
         internal bool awoken, started;
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
         public void Invoke(string methodName, float time) { Host.Later(this, time, () => Host.Call(this, methodName, null)); }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class Transform : Component

@@ -37,7 +37,6 @@ namespace UnityEngine
     {
         public float targetVelocity;
         public float force;
-        public bool freeSpin;
     }
 
     public struct SoftJointLimit

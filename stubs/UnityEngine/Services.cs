@@ -15,7 +15,7 @@ namespace UnityEngine
         internal static double now;
         public static float time { get { return (float)now; } }
         public static float deltaTime { get; internal set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float fixedDeltaTime { get { return 0.02f; } }
         public static float timeScale { get; set; } = 1;
     }
 
