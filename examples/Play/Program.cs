@@ -98,7 +98,7 @@ public static class Commands
             }
             return;
         }
-        var type = typeof(Punch).Assembly.GetType(name) ?? typeof(Host).Assembly.GetType("UnityEngine." + name);
+        var type = typeof(Punch).Assembly.GetType(name);
         if (type == null) throw new ArgumentException("no active object or class " + name);
         Members(type, null, BindingFlags.Static);
     }
