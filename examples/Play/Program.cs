@@ -52,7 +52,7 @@ public static class Commands
                 case "untouch": Host.Touch(Find(a[1]), Find(a[2]), a[0] == "touch"); break;
                 case "enter": Host.Enter(Find(a[1]), Find(a[2])); break;
                 case "screen": Screen(GameObject.Find("Canvas").transform, ""); break;
-                case "inspect": Inspect(a[1]); break;
+                case "inspect": Inspect(string.Join(" ", a.Skip(1))); break;
                 case "quit": Application.Quit(); return;
                 default: Console.WriteLine("unknown command"); return;
             }
