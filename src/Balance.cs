@@ -71,13 +71,12 @@ public class Balance : MonoBehaviour {
     }
 
     /// <summary>
-    /// Any result below 90 becomes 0, and the value is capped at 130. 100 - 5 keeps 95, while 100 -
-    /// 15 gives 0. A negative h raises health.
+    /// The result stays between 0 and 130: 100 - 15 keeps 85. A negative h raises health.
     /// </summary>
     public void ReduceHealth(float h) {
 
         playerHealth -= h;
-        if (playerHealth < 90) {
+        if (playerHealth < 0) {
             playerHealth = 0;
         }
 

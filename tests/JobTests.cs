@@ -275,7 +275,7 @@ public class JobTests : GameTest
         Run("send Player1 ReduceHealth -10");
         Assert.Equal(330, chestForce.force.y, 3);
         Run("send Player1 ReduceHealth 25");
-        Assert.Equal(0, balance.playerHealth);
+        Assert.Equal(85, balance.playerHealth);
         Run("press J", "wait 0.02");
         Assert.Equal(5, Get<CharacterJoint>("Player1/Body/Head").swing1Limit.limit);
         Run("release J", "wait 0.1");

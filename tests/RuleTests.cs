@@ -9,13 +9,11 @@ public class RuleTests : GameTest
     int Count(string text) { return Out.Split(text).Length - 1; }
 
     [Fact]
-    public void HealthFallsToZeroUnder90AndStopsAt130()
+    public void HealthStopsAt0And130()
     {
         Match(false);
         var balance = Get<Balance>("Player1");
-        balance.ReduceHealth(10);
-        Assert.Equal(90, balance.playerHealth);
-        balance.ReduceHealth(0.5f);
+        balance.ReduceHealth(110);
         Assert.Equal(0, balance.playerHealth);
         balance.ReduceHealth(-140);
         Assert.Equal(130, balance.playerHealth);
