@@ -329,15 +329,15 @@ public class HomeScript : MonoBehaviour {
         {
             go1 = dsBtn;
             goContent = dsContent;
-            price = GlobalValues.playersPrice[GlobalValues.player1Id];
-            sPid = GlobalValues.player1Id;
+            price = GlobalValues.playersPrice[dsContent.GetComponent<HorizontalScrollSnap>()._currentPage];
+            sPid = dsContent.GetComponent<HorizontalScrollSnap>()._currentPage;
             goOverlay = ssOverlay;
         }
         else {
             go1 = ddBtn;
             goContent = ddContent;
-            price = GlobalValues.playersPrice[GlobalValues.player2Id];
-            sPid = GlobalValues.player2Id;
+            price = GlobalValues.playersPrice[ddContent.GetComponent<HorizontalScrollSnap>()._currentPage];
+            sPid = ddContent.GetComponent<HorizontalScrollSnap>()._currentPage;
             goOverlay = dsOverlay;
         }
 

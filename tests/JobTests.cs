@@ -55,7 +55,9 @@ public class JobTests : GameTest
     [Fact]
     public void VsModeSelectsBothPlayers()
     {
-        Run("send Canvas VsMode", "page dsContent 4", "send Canvas on_p_SelectClick p1");
+        Run("send Canvas VsMode", "page dsContent 4", "send Canvas selectionBackClicked double");
+        Run("send Canvas SingleMode", "page sContent 3", "send Canvas selectionBackClicked single");
+        Run("send Canvas VsMode", "send Canvas on_p_SelectClick p1");
         Assert.Equal("Do you want to Unlock this player for 2000 Coins???", Text("ConfirmPanel/ConfirmText"));
         Run("send Canvas hideConfirmation", "page dsContent 0", "send Canvas on_p_SelectClick p1");
         Assert.True(Shown("DoublePanel/p1tick") && !Shown("DoublePanel/p1scroll"));
