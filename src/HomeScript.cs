@@ -406,7 +406,8 @@ public class HomeScript : MonoBehaviour {
         GameAnalytics.NewDesignEvent("FreeCoins");
         if (Ads_Script.current.canShowRewardedVideoAd ()) {
 			GoogleMobileAdsDemoScript.VideoDone += videoAdWatched;
-			Ads_Script.current.ShowRewardedVideoAd ();
+			if (!Ads_Script.current.ShowRewardedVideoAd ())
+				GoogleMobileAdsDemoScript.VideoDone -= videoAdWatched;
 		}
 	}
 

@@ -514,13 +514,16 @@ public class Punch : MonoBehaviour
             if (!adShown)
             {
                 watchVideoEnable = true;
+                GoogleMobileAdsDemoScript.VideoDone -= videoAdWatched;
                 Debug.Log("Sorry! cannot show advertisement at this time");
+                cancelAd();
             }
         }
         else
         {
             watchVideoEnable = true;
             Debug.Log("Sorry! no advertisement available at this time");
+            cancelAd();
         }
     }
 
