@@ -404,7 +404,7 @@ public class MostUsedMethod : MonoBehaviour
                 intentObject.Call<AndroidJavaObject>("setType", "text/plain");
                 intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), string.Empty + message + "\n" + url);
                 intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "SUBJECT");
-                intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+                intentObject.Call<AndroidJavaObject>("setType", "text/plain");
                 AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
                 AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
                 currentActivity.Call("startActivity", intentObject);
@@ -423,7 +423,7 @@ public class MostUsedMethod : MonoBehaviour
                 intentObject.Call<AndroidJavaObject>("setType", "text/plain");
                 intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), string.Empty + message + "\n" + url);
                 intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "SUBJECT");
-                intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+                intentObject.Call<AndroidJavaObject>("setType", "text/plain");
 
                 AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
                 AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");

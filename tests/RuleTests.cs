@@ -168,7 +168,7 @@ public class RuleTests : GameTest
         Run("wait 0.5");
         Assert.Contains("extra android.intent.extra.TEXT=This Game is Awsome Play it and make your score best.\nhttps://play.google.com/store/apps/details?id=com.Company.ProductName", Out);
         Assert.DoesNotContain("STREAM", Out);
-        Assert.Contains("type=image/jpeg", Out);
+        Assert.Contains("type=text/plain", Out);
     }
 
     [Fact]
