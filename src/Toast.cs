@@ -23,7 +23,8 @@ public class Toast : MonoBehaviour {
 	public void Show (string message, float hideDelay = 1.5f) {
 		toast_Text.text = message;
 		_canvasGroup.alpha = 1f;
-		// Each call schedules its own Hide. Hides scheduled by earlier calls still run.
+		// A Hide scheduled by an earlier call is dropped, so the new message stays for its own delay.
+		CancelInvoke ("Hide");
 		Invoke ("Hide", hideDelay);
 	}
 	/// <summary>

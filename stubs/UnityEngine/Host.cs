@@ -13,7 +13,7 @@ namespace UnityEngine
 {
     public static class Host
     {
-        class Timer { public Object owner; public double at; public Action act; }
+        class Timer { public Object owner; public double at; public Action act; public string method; }
         class Routine { public MonoBehaviour owner; public IEnumerator body; public double until; public int frame; }
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
@@ -73,7 +73,7 @@ namespace UnityEngine
             foreach (var m in Scripts()) if (m.started && Runs(m)) Call(m, "Update", null);
             foreach (var t in timers.Where(t => t.at <= Time.now + 1e-4).ToList())
             {
-                timers.Remove(t);
+                if (!timers.Remove(t)) continue;
                 if (ReferenceEquals(t.owner, null) || !t.owner.destroyed) t.act();
             }
             foreach (var r in routines.ToList())
@@ -174,7 +174,9 @@ namespace UnityEngine
                     if (!m.awoken && !m.destroyed) { m.awoken = true; Call(m, "Awake", null); }
         }
 
-        internal static void Later(Object owner, float delay, Action act) { timers.Add(new Timer { owner = owner, at = Time.now + delay, act = act }); }
+        internal static void Later(Object owner, float delay, Action act, string method = null) { timers.Add(new Timer { owner = owner, at = Time.now + delay, act = act, method = method }); }
+
+        internal static void CancelInvoke(Object owner, string method) { timers.RemoveAll(t => t.owner == owner && t.method == method); }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator body)
         {

@@ -127,7 +127,8 @@ namespace UnityEngine
     {
         internal bool awoken, started;
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
-        public void Invoke(string methodName, float time) { Host.Later(this, time, () => Host.Call(this, methodName, null)); }
+        public void Invoke(string methodName, float time) { Host.Later(this, time, () => Host.Call(this, methodName, null), methodName); }
+        public void CancelInvoke(string methodName) { Host.CancelInvoke(this, methodName); }
     }
 
     public class Transform : Component
