@@ -56,13 +56,13 @@ public class EnvironmentInitializer : MonoBehaviour {
 		Quaternion s2Rot = sumo2.transform.rotation;
 
 		// Player1 faces +90 at x -3.14 and player2 faces -90 at x 3.14, so they meet face to face.
-		player1.transform.localEulerAngles = new Vector3(p1Rot.x, 90.0f,p1Rot.z);
-		sumo1.transform.localEulerAngles = new Vector3(s1Rot.x, 90.0f,s1Rot.z);
+		player1.transform.localEulerAngles = new Vector3(p1Rot.eulerAngles.x, 90.0f,p1Rot.eulerAngles.z);
+		sumo1.transform.localEulerAngles = new Vector3(s1Rot.eulerAngles.x, 90.0f,s1Rot.eulerAngles.z);
 		player1.transform.position = new Vector3 (-3.14f, -157.82f, 1.23f);
 		sumo1.transform.position = new Vector3 (-2.98f, -157.4f, 1.23f);
 
-		player2.transform.localEulerAngles = new Vector3(p2Rot.x, -90.0f,p2Rot.z);
-		sumo2.transform.localEulerAngles = new Vector3(s2Rot.x, -90.0f,s2Rot.z);
+		player2.transform.localEulerAngles = new Vector3(p2Rot.eulerAngles.x, -90.0f,p2Rot.eulerAngles.z);
+		sumo2.transform.localEulerAngles = new Vector3(s2Rot.eulerAngles.x, -90.0f,s2Rot.eulerAngles.z);
 		player2.transform.position = new Vector3 (3.14f, -157.82f, 1.23f);
 		sumo2.transform.position = new Vector3 (2.98f, -157.4f, 1.23f);
 

@@ -57,8 +57,7 @@ public class GlobalValues : MonoBehaviour {
 		get { return PlayerPrefs.GetInt("SingleScore", 0); }
 		set
 		{
-			int score = PlayerPrefs.GetInt("SingleScore", 0);
-			PlayerPrefs.SetInt("SingleScore", (score + 1));
+			PlayerPrefs.SetInt("SingleScore", value);
 		}
 	}
 
