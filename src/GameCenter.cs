@@ -39,10 +39,10 @@ public class GameCenter : MonoBehaviour {
 		string real_LeaderboardID = Application.bundleIdentifier + leaderboardID;
 		Social.LoadScores(real_LeaderboardID, scores => {
 			if (scores.Length > 0) {
-				string xx = "Leaderboard:\n";
+				string leaderboard = "Leaderboard:\n";
 				foreach (IScore score in scores)
-					xx += "\t" + score.userID + " " + score.formattedValue + " " + score.date + "\n";
-				Debug.Log(xx);
+					leaderboard += "\t" + score.userID + " " + score.formattedValue + " " + score.date + "\n";
+				Debug.Log(leaderboard);
 
 			}
 		});

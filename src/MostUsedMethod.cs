@@ -206,8 +206,8 @@ public class MostUsedMethod : MonoBehaviour
     public static bool checkPackageAppIsPresent(string package)
     {
         AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject carassiuch = unity.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaObject pm = carassiuch.Call<AndroidJavaObject>("getPackageManager");
+        AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaObject pm = currentActivity.Call<AndroidJavaObject>("getPackageManager");
         AndroidJavaObject apps = pm.Call<AndroidJavaObject>("getInstalledPackages", 0);
         int size = apps.Call<int>("size");
         for (int i = 0; i < size; i++)

@@ -92,7 +92,7 @@ public class Punch : MonoBehaviour
     public bool watchVideoEnable = true;
 
     /// <summary>
-    /// CPU decision loop. With lkj in 0..99, 47 values (multiples of 3 or 5) move forward or double
+    /// CPU decision loop. With choice in 0..99, 47 values (multiples of 3 or 5) move forward or double
     /// punch, 27 other even values try a punch and 26 do nothing.
     /// </summary>
     IEnumerator player2Auto()
@@ -103,10 +103,10 @@ public class Punch : MonoBehaviour
         // reschedules.
         if (Application.loadedLevelName=="SingleMode" && GlobalValues.IsGameStart && !GlobalValues.ISGameOver && GlobalValues.PlayerDownName == string.Empty)
         {
-            int lkj = UnityEngine.Random.Range(0, 100);
+            int choice = UnityEngine.Random.Range(0, 100);
 
             yield return new WaitForSeconds(0.2f);
-            if (lkj % 3 == 0 || lkj % 5 == 0)
+            if (choice % 3 == 0 || choice % 5 == 0)
             {
                 if (Mathf.Abs(Vector3.Distance(Player1.transform.position, Player2.transform.position)) > distlimit)
                 {
@@ -117,17 +117,17 @@ public class Punch : MonoBehaviour
                     Player2DoublePunch();
                 }
             }
-            else if (lkj % 2 == 0)
+            else if (choice % 2 == 0)
             {
-                int sgdv = UnityEngine.Random.Range(0, 100);
-                // With sgdv in 0..99, 50 even values single punch, 24 odd multiples of 3 or 5
+                int punchChoice = UnityEngine.Random.Range(0, 100);
+                // With punchChoice in 0..99, 50 even values single punch, 24 odd multiples of 3 or 5
                 // double punch and 26 do nothing.
-                if (sgdv % 2 == 0)
+                if (punchChoice % 2 == 0)
                 {
                     Player2SinglePunch();
                     yield return new WaitForSeconds(0.1f);
                 }
-                else if (sgdv % 3 == 0 || sgdv % 5 == 0)
+                else if (punchChoice % 3 == 0 || punchChoice % 5 == 0)
                 {
                     Player2DoublePunch();
                     yield return new WaitForSeconds(0.3f);

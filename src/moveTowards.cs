@@ -87,11 +87,11 @@ public class moveTowards : MonoBehaviour {
 
     }
 
-    void FollowTargetWithRotation(Transform sbject, Transform target, Vector3 direction, float distanceToStop, float speed)
+    void FollowTargetWithRotation(Transform subject, Transform target, Vector3 direction, float distanceToStop, float speed)
     {
         // The step lasts until the measured foot has travelled distanceToStop along local z from
         // stepStartPos: 0.5 forward and 2 backward.
-        if (Mathf.Abs(sbject.transform.localPosition.z - stepStartPos.z) < distanceToStop)
+        if (Mathf.Abs(subject.transform.localPosition.z - stepStartPos.z) < distanceToStop)
         {
             if (leftShift)
             {
