@@ -112,7 +112,7 @@ public class Controls : MonoBehaviour {
         isForward = true;
     }
 
-    public void OnPointerExitBackward() {
+    public void OnPointerExitForward() {
      
      
         isForward = false;

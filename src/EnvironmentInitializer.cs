@@ -145,10 +145,10 @@ public class EnvironmentInitializer : MonoBehaviour {
 	}
 	public void player1_Move_Pointer_Up() {
 		// Exit also ends forward movement, so sliding off the button stops the walk.
-		player1controls.OnPointerExitBackward();
+		player1controls.OnPointerExitForward();
 	}
 	public void player1_Move_Pointer_Exit() {
-		player1controls.OnPointerExitBackward();
+		player1controls.OnPointerExitForward();
 	}
 
 	public void player2_Single_Punch_Down() {
@@ -167,9 +167,9 @@ public class EnvironmentInitializer : MonoBehaviour {
 		player2controls.OnPointerEnterForward();
 	}
 	public void player2_Move_Pointer_Up() {
-		player2controls.OnPointerExitBackward();
+		player2controls.OnPointerExitForward();
 	}
 	public void player2_Move_Pointer_Exit() {
-		player2controls.OnPointerExitBackward();
+		player2controls.OnPointerExitForward();
 	}
 }

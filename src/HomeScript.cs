@@ -195,7 +195,7 @@ public class HomeScript : MonoBehaviour {
             coins.text = GlobalValues.Coins.ToString();
             GlobalValues.Share = 1;
         }
-        MostUsedMethod.Instance.shareMethod(string.Empty, "Let's see Who is better in Sumotori Wrestle.", !MostUsedMethod.isTakenAlread);
+        MostUsedMethod.Instance.shareMethod(string.Empty, "Let's see Who is better in Sumotori Wrestle.", !MostUsedMethod.isTakenAlready);
     }
 
 	public void onRemoveAds(){

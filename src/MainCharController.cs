@@ -9,7 +9,7 @@ public class MainCharController : MonoBehaviour {
     	
     
 
-	public bool caHit(){
+	public bool canHit(){
 		if (Time.time - lastPulse > 0.3f) {
 			lastPulse = Time.time;
 			return true;
@@ -26,7 +26,7 @@ public class MainCharController : MonoBehaviour {
 			var rb = GetComponent<Rigidbody> ();
 			if (rb.angularVelocity.magnitude >= 5 && collision.gameObject.tag.Contains ("Dead")) {
 				if (!collision.gameObject.name.Contains ("Arm")) {
-					if (caHit ()) {
+					if (canHit ()) {
 						mover.PunchedBackWard ();
 						bHealth.ReduceHealth (rb.angularVelocity.magnitude/2);
 						my.ReduceHealth (-1);

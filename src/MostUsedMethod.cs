@@ -12,7 +12,7 @@ public class MostUsedMethod : MonoBehaviour
     public bool isAmazon;
     public bool isAdsOn;
 
-    public static bool isTakenAlread = false;
+    public static bool isTakenAlready = false;
 
     public string playStoreDeveloperName = string.Empty;
     public string iosMoreAppLink = "https://itunes.apple.com/us/developer/sample-studio/id0000000000";
@@ -249,7 +249,7 @@ public class MostUsedMethod : MonoBehaviour
         // The capture is written at the end of the frame, not during this call, so the file is not
         // readable yet on return.
         Application.CaptureScreenshot(screenShotName);
-        isTakenAlread = true;
+        isTakenAlready = true;
     }
 
     System.Collections.IEnumerator doSharing(string url, string message, bool takeScreenShot)

@@ -59,7 +59,7 @@ public class Sumo : MonoBehaviour
 
     }
 
-    public bool caHit() {
+    public bool canHit() {
         if (Time.time - lastPulse > 0.3f) {
             lastPulse = Time.time;
             return true;
