@@ -68,8 +68,8 @@ public class Controls : MonoBehaviour {
         }
 
         // Re-evaluates IsFlying whenever either foot's ground state changes.
-        leftLegGround.groundEvent += new GroundCheck.GroundChanged(GroundBeingChanged);
-        rightLegGround.groundEvent += new GroundCheck.GroundChanged(GroundBeingChanged);
+        leftLegGround.groundEvent += GroundBeingChanged;
+        rightLegGround.groundEvent += GroundBeingChanged;
 
         ChestStartingForce = Chest.GetComponent<ConstantForce>().force.z;
 

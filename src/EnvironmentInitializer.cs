@@ -94,7 +94,7 @@ public class EnvironmentInitializer : MonoBehaviour {
 		// The AI is enabled on player2 only in the SingleMode scene.
 		if(Application.loadedLevelName.Equals("SingleMode")) {
 			player2AI = player2.GetComponent<AI> ();
-			player2AI.OpponentChest = player1.transform.GetChild(0).GetChild(10).GetComponent<Transform> ();
+			player2AI.OpponentChest = player1.transform.GetChild(0).GetChild(10);
             player2AI.enabled = true;
         }
 

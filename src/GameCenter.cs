@@ -55,15 +55,13 @@ public class GameCenter : MonoBehaviour {
 
 	public static void uploadDataToGameCenter( long Best )
 	{
-		long score = Best;
 		string iOS_LeaderboardID =  Application.bundleIdentifier + leaderboardID;
-		bool authenticatedd = Social.localUser.authenticated;
-		if(authenticatedd)
+		if(Social.localUser.authenticated)
 		{
-			Social.ReportScore(score  ,iOS_LeaderboardID , success => 
+			Social.ReportScore(Best  ,iOS_LeaderboardID , success => 
 				{
 					if (success)
-						Debug.Log("==iOS GC report score ok: " + score + "\n");
+						Debug.Log("==iOS GC report score ok: " + Best + "\n");
 					else
 						Debug.Log("==iOS GC report score Failed: " + iOS_LeaderboardID + "\n"); 
 

@@ -16,19 +16,16 @@ public class GamePlay : MonoBehaviour {
         Time.timeScale = 1f;
 
         GlobalValues.PlayerDownName = string.Empty;
-        bool FALSE = false;
-        bool TRUE = true;
-        GlobalValues.ISGameOver = FALSE;
+        GlobalValues.ISGameOver = false;
 		
-        GlobalValues.Player2Down = FALSE;
-        GlobalValues.Player1Down = FALSE;
-        GlobalValues.IsGameStart = FALSE;
-        GlobalValues.Player2DoublePunchComplete = TRUE;
-        GlobalValues.Player1DoublePunchComplete = TRUE;
-        GlobalValues.Player2SinglePunchComplete = TRUE;
-        GlobalValues.Player1SinglePunchComplete = TRUE;
-        GlobalValues.canPlayerAttack = TRUE;
-        GlobalValues.PlayerDownName = string.Empty;
+        GlobalValues.Player2Down = false;
+        GlobalValues.Player1Down = false;
+        GlobalValues.IsGameStart = false;
+        GlobalValues.Player2DoublePunchComplete = true;
+        GlobalValues.Player1DoublePunchComplete = true;
+        GlobalValues.Player2SinglePunchComplete = true;
+        GlobalValues.Player1SinglePunchComplete = true;
+        GlobalValues.canPlayerAttack = true;
 
         ui_Objects.SetActive(true);
         gameOverPanel.SetActive(false);

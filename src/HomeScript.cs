@@ -82,13 +82,13 @@ public class HomeScript : MonoBehaviour {
 		startAnim ();
 
 		if (Ads_Script.current == null) {
-			GameObject ad =Instantiate (Ads) as GameObject;
+			GameObject ad =Instantiate (Ads);
 			ad.name = "Ads";
 			DontDestroyOnLoad (ad);
 		}
 
 		if (SoundManager.current == null) {
-			go = Instantiate (bg_sound) as GameObject;
+			go = Instantiate (bg_sound);
 			go.name = "Sound";
 			DontDestroyOnLoad (go);
 		}
@@ -424,8 +424,8 @@ public class HomeScript : MonoBehaviour {
         obj.transform.GetChild (0).gameObject.SetActive (c_visible);
         ovLay.transform.GetChild(0).gameObject.SetActive(c_visible);
 		obj.transform.GetChild (1).gameObject.SetActive (false);
-		obj.transform.GetChild (0).GetChild (1).transform.GetComponent<Text> ().text = price;
-        ovLay.transform.GetChild(0).GetChild(1).transform.GetComponent<Text>().text = price;
+		obj.transform.GetChild (0).GetChild (1).GetComponent<Text> ().text = price;
+        ovLay.transform.GetChild(0).GetChild(1).GetComponent<Text>().text = price;
         obj.transform.GetChild (2).gameObject.SetActive (!c_visible);
         ovLay.transform.GetChild(1).gameObject.SetActive(!c_visible);
 	}

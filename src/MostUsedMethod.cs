@@ -322,11 +322,10 @@ public class MostUsedMethod : MonoBehaviour
     /// </summary>
     public bool isRated
     {
-        get { return PlayerPrefs.GetInt("israted1", 0) == 0 ? false : true; }
+        get { return PlayerPrefs.GetInt("israted1", 0) != 0; }
         set
         {
-            int isr = value == false ? 0 : 1;
-            PlayerPrefs.SetInt("israted1", isr);
+            PlayerPrefs.SetInt("israted1", value ? 1 : 0);
         }
     }
 

@@ -509,7 +509,7 @@ public class Punch : MonoBehaviour
         if (Ads_Script.current.canShowRewardedVideoAd())
         {
             // Subscribed before showing so the completion callback is not missed.
-            GoogleMobileAdsDemoScript.VideoDone += new GoogleMobileAdsDemoScript.VideoWatched(videoAdWatched);
+            GoogleMobileAdsDemoScript.VideoDone += videoAdWatched;
             bool adShown = Ads_Script.current.ShowRewardedVideoAd();
             if (!adShown)
             {

@@ -91,14 +91,12 @@ public class SoundManager : MonoBehaviour {
     {
         get
         {
-			int i = PlayerPrefs.GetInt ("sound", 1);
-			return (i == 0) ? false : true;            
+			return PlayerPrefs.GetInt ("sound", 1) != 0;
         }
 
         set
         {
-            int i = value ? 1 : 0;
-            PlayerPrefs.SetInt("sound", i);
+            PlayerPrefs.SetInt("sound", value ? 1 : 0);
             SetAllAudioSources(!value);
         }
     }
