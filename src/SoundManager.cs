@@ -81,9 +81,9 @@ public class SoundManager : MonoBehaviour {
 
     public void Play(int index, bool loop=false) {
         if (isSound) {
-            AudioSource audioClip = AddAudio(AudioFiles[index]);
-            audioClip.loop = loop;
-            audioClip.Play();          
+            AudioSource source = AddAudio(AudioFiles[index]);
+            source.loop = loop;
+            source.Play();          
         }
     }
 
