@@ -374,7 +374,6 @@ public class MostUsedMethod : MonoBehaviour
             {
                 byte[] bytes = texture.EncodeToPNG();
 				string filePath = Path.Combine(Application.persistentDataPath,DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
-				File.WriteAllBytes(filePath, texture.EncodeToPNG ());
 				File.WriteAllBytes(filePath, bytes);
 				
                 AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
@@ -383,11 +382,8 @@ public class MostUsedMethod : MonoBehaviour
 				AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
 				AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse","file://"+filePath);
 				intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
-				intentObject.Call<AndroidJavaObject>("setType", "text/plain");
-				intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), string.Empty + message + "\n" + url);
+				intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), message + "\n" + url);
 				intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "SUBJECT");
-				// The later setType replaces the earlier one, so the intent goes out as
-				// image/jpeg.
 				intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
 
 				AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
@@ -399,11 +395,9 @@ public class MostUsedMethod : MonoBehaviour
                 AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
                 AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
                 intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
-                AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
                 intentObject.Call<AndroidJavaObject>("setType", "text/plain");
-                intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), string.Empty + message + "\n" + url);
+                intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), message + "\n" + url);
                 intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "SUBJECT");
-                intentObject.Call<AndroidJavaObject>("setType", "text/plain");
                 AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
                 AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
                 currentActivity.Call("startActivity", intentObject);
@@ -418,11 +412,9 @@ public class MostUsedMethod : MonoBehaviour
                 AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
                 AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
                 intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
-                AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
                 intentObject.Call<AndroidJavaObject>("setType", "text/plain");
-                intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), string.Empty + message + "\n" + url);
+                intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), message + "\n" + url);
                 intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "SUBJECT");
-                intentObject.Call<AndroidJavaObject>("setType", "text/plain");
 
                 AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
                 AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
