@@ -165,7 +165,8 @@ public class AI : MonoBehaviour {
                         }
                         SecondaryUpEvent();
                        
-                        action = false;                         if (averageTimeSec > 0.1f && averageTimeSec < 0.36f)
+                        action = false;
+                        if (averageTimeSec > 0.1f && averageTimeSec < 0.36f)
                         {
                             yield return new WaitForSeconds(averageTimeSec/2);
                         }

@@ -53,8 +53,7 @@ public class GameManager : MonoBehaviour {
             Pause.SetActive(false);
 
             if(AndroidGUI)
-                AndroidGUI
-            .SetActive(false);
+                AndroidGUI.SetActive(false);
 
             Set = true;
 

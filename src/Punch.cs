@@ -71,7 +71,7 @@ public class Punch : MonoBehaviour
         p1b4.SetActive(true);
         p2b4.SetActive(true);
         }
-        else if(isSingle)
+        else
         {
             p1b1.SetActive(false);
             p1b2.SetActive(false);
@@ -108,7 +108,7 @@ public class Punch : MonoBehaviour
             yield return new WaitForSeconds(0.2f);
             if (choice % 3 == 0 || choice % 5 == 0)
             {
-                if (Mathf.Abs(Vector3.Distance(Player1.transform.position, Player2.transform.position)) > distlimit)
+                if (Vector3.Distance(Player1.transform.position, Player2.transform.position) > distlimit)
                 {
                     Player2MoveForward();
                 }
@@ -285,7 +285,7 @@ public class Punch : MonoBehaviour
         }
         else
         {
-            PlayerPrefs.SetInt("showad", PlayerPrefs.GetInt("showad", 1)+1);
+            PlayerPrefs.SetInt("showad", count + 1);
         }
     }
 
