@@ -33,13 +33,13 @@ public class AI : MonoBehaviour {
         StartCoroutine(co);
     }
     /// <summary>
-    /// First runs after wft seconds, then every 1 to 4 seconds. A mode of 0 (one chance in four)
+    /// First runs after delay seconds, then every 1 to 4 seconds. A mode of 0 (one chance in four)
     /// holds off at 2 units; otherwise the distance is 0, so the AI keeps closing in.
     /// </summary>
-    IEnumerator AutoPlay(float wft)
+    IEnumerator AutoPlay(float delay)
     {
        
-        yield return new WaitForSeconds(wft);
+        yield return new WaitForSeconds(delay);
 
         int mode = Random.Range(0, 4);
 

@@ -43,9 +43,9 @@ public class MainCharController : MonoBehaviour {
 		}
 	}
     	
-	public void ShowHitEffect(Vector3 pos, Transform pr){
+	public void ShowHitEffect(Vector3 pos, Transform parent){
 		GameObject hitEffect = Instantiate (effect);
-		hitEffect.transform.SetParent (pr);
+		hitEffect.transform.SetParent (parent);
 		hitEffect.transform.position = pos;
 		Destroy (hitEffect, 1);
 	}
